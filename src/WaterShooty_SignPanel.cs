@@ -1,5 +1,5 @@
 using DG.Tweening;
-using welvabex;
+using lygame;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -297,13 +297,13 @@ public class WaterShooty_SignPanel : MonoBehaviour
             else if (retCode == -1)
             {
                 Debug.Log("Network Error. Sign in FAILED!");
-                welvabex.LyGames.showToast("网络异常，签到失败");
+                lygame.LyGames.showToast("网络异常，签到失败");
 
             }
             else if (retCode == 1)
             {
                 Debug.Log("Sign in FAILED!");
-                welvabex.LyGames.showToast("签到失败");
+                lygame.LyGames.showToast("签到失败");
             }
         });
     }
@@ -321,7 +321,7 @@ public class WaterShooty_SignPanel : MonoBehaviour
             // nothing.
             if (!isSucces)
             {
-                welvabex.LyGames.showToast("暂无视频广告，请稍后再试");
+                lygame.LyGames.showToast("暂无视频广告，请稍后再试");
             }
         };
 
@@ -442,19 +442,19 @@ public class WaterShooty_SignPanel : MonoBehaviour
                 else if (retCode == -1)
                 {
                     Debug.Log("Network Error. Sign in FAILED!");
-                    welvabex.LyGames.showToast("网络异常，签到失败");
+                    lygame.LyGames.showToast("网络异常，签到失败");
 
                 }
                 else if (retCode == 1)
                 {
                     Debug.Log("Sign in FAILED!");
-                    welvabex.LyGames.showToast("签到失败");
+                    lygame.LyGames.showToast("签到失败");
                 }
             });
             }
         };
 
-        welvabex.LyAds.openAd(Singleton<Const>.Instance.AdList[0], CloadRewardAdCallback, ma);
+        lygame.LyAds.openAd(Singleton<Const>.Instance.AdList[0], CloadRewardAdCallback, ma);
     }
 
     private void ClosePanelClick()

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using welvabex;
+using lygame;
 using PathologicalGames;
 
 /// <summary>
@@ -315,7 +315,7 @@ public class WaterShooty_SkinPanel : MonoSingleton<WaterShooty_SkinPanel>
         {
             if (!isSucces)
             {
-                welvabex.LyGames.showToast("暂无视频广告，请稍后再试");
+                lygame.LyGames.showToast("暂无视频广告，请稍后再试");
             }
         };
 
@@ -350,7 +350,7 @@ public class WaterShooty_SkinPanel : MonoSingleton<WaterShooty_SkinPanel>
             }
         };
 
-        welvabex.LyAds.openAd(Singleton<Const>.Instance.AdList[4], CloadRewardAdCallback, ma);
+        lygame.LyAds.openAd(Singleton<Const>.Instance.AdList[4], CloadRewardAdCallback, ma);
     }
 
 }

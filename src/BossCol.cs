@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BossCol : MonoBehaviour
+{
+    public int Hp = 100;
+}
