@@ -57,7 +57,9 @@ public class ShouLeiCol : MonoBehaviour
 
     private void DespawnShouLei()
     {
-        // Clear motion and gravity so the pooled instance starts at rest on its next spawn.
+        // Cancel the pending 3 s despawn and clear motion and gravity so the pooled instance starts
+        // afresh on its next spawn.
+        CancelInvoke("DespawnShouLei");
         rigid.velocity = Vector3.zero;
         rigid.useGravity = false;
         PoolManager.Pools["Pool"].Despawn(transform);

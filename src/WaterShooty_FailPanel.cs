@@ -31,7 +31,7 @@ public class WaterShooty_FailPanel : MonoBehaviour
     private void OnEnable()
     {
         data = Singleton<WaterShooty_DataManager>.Instance.data;
-        // Reset on each show, because collecting a reward disables restart.
+        // Reset on each show, because collecting a reward disables both buttons.
         reStartBtn.interactable = true;
         getByAdsBtn.interactable = true;
         coinCountTxt.text = data.coinsCount.ToString();
@@ -40,6 +40,7 @@ public class WaterShooty_FailPanel : MonoBehaviour
         if (LyAds.isAdReady(Singleton<Const>.Instance.AdList[5]))
         {
             getByAdsBtn.gameObject.SetActive(true);
+            getByAdsBtn.transform.DOKill();
             PlayTweenToSmall();
         }
         else
@@ -56,6 +57,7 @@ public class WaterShooty_FailPanel : MonoBehaviour
         txtGetCoinCount.text = "x" + 80;
         getCoinImg.transform.position = reStartBtn.transform.position;
         reStartBtn.interactable = false;
+        getByAdsBtn.interactable = false;
         getCoinImg.transform.DOMove(coinCountImg.transform.position, 1).SetEase(Ease.InOutCirc).OnComplete(() =>
         {
             getCoinImg.gameObject.SetActive(false);
@@ -86,6 +88,7 @@ public class WaterShooty_FailPanel : MonoBehaviour
                 txtGetCoinCount.text = "x" + 240;
                 getCoinImg.transform.position = reStartBtn.transform.position;
                 reStartBtn.interactable = false;
+                getByAdsBtn.interactable = false;
                 getCoinImg.transform.DOMove(coinCountImg.transform.position, 1).SetEase(Ease.InOutCirc).OnComplete(() =>
                 {
                     getCoinImg.gameObject.SetActive(false);

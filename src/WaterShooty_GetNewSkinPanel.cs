@@ -76,6 +76,14 @@ public class WaterShooty_GetNewSkinPanel : MonoBehaviour
                 }
             }
 
+            // With every gun owned there is nothing to offer, so the pass panel follows at once.
+            if (idList.Count == 0)
+            {
+                passPanel.SetActive(true);
+                gameObject.SetActive(false);
+                return;
+            }
+
             // A random locked gun is previewed in the hands of the currently equipped skin.
             id = idList[UnityEngine.Random.Range(0, idList.Count)];
             MonoSingleton<PlayingCol>.Instance.PlayerSkin.GetComponent<PlayerSkinPosCol>().ChangeSkin(data.skinID);
@@ -90,6 +98,13 @@ public class WaterShooty_GetNewSkinPanel : MonoBehaviour
                 {
                     idList.Add(i + 2000);
                 }
+            }
+
+            if (idList.Count == 0)
+            {
+                passPanel.SetActive(true);
+                gameObject.SetActive(false);
+                return;
             }
 
             id = idList[UnityEngine.Random.Range(0, idList.Count)];

@@ -52,20 +52,20 @@ public class WaterShooty_GunSkinItems : MonoBehaviour
 
     public void CheackTime()
     {
-        // "gun100" + itemId gives "gun1005" for item 5, the same key as "gun" + (1000 + 5) used
-        // when the video unlock starts.
-        if (PlayerPrefs.HasKey("LimitSkin_gun100" + this.itemId))
+        // "gun" + (1000 + itemId) gives "gun1005" for item 5, the same key as the one used when the
+        // video unlock starts.
+        if (PlayerPrefs.HasKey("LimitSkin_gun" + (1000 + this.itemId)))
         {
-            if (PlayerPrefs.GetString("LimitSkin_gun100" + this.itemId) != string.Empty)
+            if (PlayerPrefs.GetString("LimitSkin_gun" + (1000 + this.itemId)) != string.Empty)
             {
                 daojishi.SetActive(true);
-                timeTxt.text = Singleton<LimitTimeMgr>.Instance.GetRemainingTime("gun100" + itemId);
+                timeTxt.text = Singleton<LimitTimeMgr>.Instance.GetRemainingTime("gun" + (1000 + itemId));
                 // Refreshes the countdown every second and hides it once the remaining time
                 // reaches 0.
                 timer = MonoSingleton<TimersManager>.Instance.SetLoopableTimer(this, 1, delegate
                 {
-                    timeTxt.text = Singleton<LimitTimeMgr>.Instance.GetRemainingTime("gun100" + itemId);
-                    if (Singleton<LimitTimeMgr>.Instance.GetTime("gun100" + itemId) == 0)
+                    timeTxt.text = Singleton<LimitTimeMgr>.Instance.GetRemainingTime("gun" + (1000 + itemId));
+                    if (Singleton<LimitTimeMgr>.Instance.GetTime("gun" + (1000 + itemId)) == 0)
                     {
                         daojishi.SetActive(false);
                     }

@@ -53,20 +53,20 @@ public class WaterShooty_PlayerSkinItems : MonoBehaviour
 
     public void CheackTime()
     {
-        // The key is itemId appended to a prefix, so itemId 3 reads "LimitSkin_skin2003". The
-        // badge shows only when that entry exists and is non-empty.
-        if (PlayerPrefs.HasKey("LimitSkin_skin200" + itemId))
+        // The key is 2000 + itemId appended to a prefix, so itemId 3 reads "LimitSkin_skin2003".
+        // The badge shows only when that entry exists and is non-empty.
+        if (PlayerPrefs.HasKey("LimitSkin_skin" + (2000 + itemId)))
         {
-            if (PlayerPrefs.GetString("LimitSkin_skin200" + itemId) != string.Empty)
+            if (PlayerPrefs.GetString("LimitSkin_skin" + (2000 + itemId)) != string.Empty)
             {
                 daojishi.SetActive(true);
-                timeTxt.text = Singleton<LimitTimeMgr>.Instance.GetRemainingTime("skin200" + itemId);
+                timeTxt.text = Singleton<LimitTimeMgr>.Instance.GetRemainingTime("skin" + (2000 + itemId));
                 // Refreshes the text every second and hides the badge once the remaining time
                 // reaches zero.
                 timer = MonoSingleton<Timers.TimersManager>.Instance.SetLoopableTimer(this, 1f, delegate ()
                 {
-                    timeTxt.text = Singleton<LimitTimeMgr>.Instance.GetRemainingTime("skin200" + itemId);
-                    if (Singleton<LimitTimeMgr>.Instance.GetTime("skin200" + itemId) == 0)
+                    timeTxt.text = Singleton<LimitTimeMgr>.Instance.GetRemainingTime("skin" + (2000 + itemId));
+                    if (Singleton<LimitTimeMgr>.Instance.GetTime("skin" + (2000 + itemId)) == 0)
                     {
                         daojishi.SetActive(false);
                     }

@@ -168,7 +168,7 @@ public class WaterShooty_RevivePanel : MonoBehaviour
 
     /// <summary>
     /// Together with PlayTweenToSmall, this pulses the button between scale 1 and 0.85, taking 1.5
-    /// s each way, with no end.
+    /// s each way, until the panel hides.
     /// </summary>
     public void PlayTweenToBig()
     {
@@ -192,7 +192,9 @@ public class WaterShooty_RevivePanel : MonoBehaviour
 
     private void OnDisable()
     {
-        // Restores full size so the next show does not start from a mid-pulse scale.
+        // Stops the pulse, which OnEnable starts again, and restores full size so the next show
+        // does not start from a mid-pulse scale.
+        reviveBtn.transform.DOKill();
         reviveBtn.transform.localScale = new Vector3(1f, 1f, 1f);
     }
 }

@@ -72,12 +72,11 @@ public class WaterShooty_SignPanel : MonoBehaviour
 
         // Every locked skin whose config Condition is 3 overwrites currentID, so the last such
         // index wins. Gun config ids are list index plus 1000, e.g. index 2 reads config 1002.
+        isSkinPrize = false;
         for (int i = 0; i < data.gunSkinList.Count; i++)
         {
             if (Singleton<WaterShooty_BinDataReader>.Instance.GetSkinConfigData(i + 1000).Condition == 3 && !data.gunSkinList[i])
             {
-                // isSkinPrize is never reset to false, so once set it stays set for the life of
-                // this component, even after the skin is owned.
                 isSkinPrize = true;
                 day7countTxt.text = "X1";
                 currentID = i;
@@ -115,8 +114,9 @@ public class WaterShooty_SignPanel : MonoBehaviour
             Debug.Log("Can't acquire continuous signTimes! SignIn forbidden.");
             return;
         }
-        else if (continuousSignTimes > 7)
+        else if (continuousSignTimes >= 7 && GameSign.isNeedSign(Singleton<Const>.Instance.modeId))
         {
+            // A finished week starts again from day one at the next check-in.
             GameSign.resetSignNum(Singleton<Const>.Instance.modeId);
             continuousSignTimes = GameSign.getSignNum(Singleton<Const>.Instance.modeId);
             if (continuousSignTimes == -1)
@@ -289,8 +289,6 @@ public class WaterShooty_SignPanel : MonoBehaviour
                                 gameObject.SetActive(false);
                             });
                         }
-                        // Any count outside 0 to 6 matches no case, so the sign succeeds but
-                        // grants nothing.
                         break;
                 }
             }

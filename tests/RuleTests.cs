@@ -72,6 +72,37 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    public void AFinishedWeekStartsAgainFromDayOne()
+    {
+        PlayerPrefs.SetInt("lygame_sign_num_sqdzz", 7);
+        PlayerPrefs.SetString("lygame_sign_day_sqdzz", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
+        Do("click " + UI + "MainPanel/signBtn", "click " + UI + "SignPanel/signBtn", "wait 1");
+
+        Assert.Equal(200, Saved.coinsCount);
+        Assert.Equal(1, GameSign.getSignNum("sqdzz"));
+    }
+
+    [Fact]
+    public void WithEveryItemOwnedTheNewSkinOfferGoesStraightToThePassPanel()
+    {
+        SaveData(d =>
+        {
+            for (int i = 0; i < d.gunSkinList.Count; i++)
+            {
+                d.gunSkinList[i] = d.playerSkinList[i] = true;
+            }
+        });
+        foreach (string offer in new[] { "gun", "skin" })
+        {
+            Do("close " + UI + "PassPanel", "open " + UI + "GetNewSkinPanel");
+
+            Assert.True(Obj(UI + "PassPanel").activeSelf, offer);
+            Assert.False(Obj(UI + "GetNewSkinPanel").activeSelf, offer);
+        }
+        Assert.DoesNotContain("Exception", Printed);
+    }
+
+    [Fact]
     public void WithNoAdReadyTheVideoButtonsHide()
     {
         Environment.SetEnvironmentVariable("LYGAME_NO_AD", "1");
@@ -120,6 +151,14 @@ public class RuleTests : GameTest
 
         Assert.Equal(100, GameObject.Find("Enemys/Boss").GetComponent<BossCol>().Hp);
         Assert.True(Obj("Pool/ShouLei_bao").activeSelf);
+    }
+
+    [Fact]
+    public void AGrenadeThatReachedTheBossIsNotCutShortOnItsNextSpawn()
+    {
+        Do("spawn Pool ShouLei 0 0 0", "wait 1.5", "spawn Pool ShouLei 0 0 -60", "wait 1.6");
+
+        Assert.True(Obj("Pool/ShouLei").activeSelf);
     }
 
     [Fact]

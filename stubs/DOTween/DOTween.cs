@@ -25,6 +25,7 @@ namespace DG.Tweening
         internal float elapsed;
         internal Ease ease;
         internal TweenCallback onComplete;
+        internal bool killed;
 
         public Tween SetEase(Ease value)
         {
@@ -72,6 +73,12 @@ namespace DG.Tweening
             return TweenRunner.Add(target, duration, e => target.localScale = Vector3.one * (start + (endValue - start) * e));
         }
 
+        // Stops the target's tweens where they are, with no OnComplete; answers how many.
+        public static int DOKill(this Component target)
+        {
+            return TweenRunner.Kill(target.transform);
+        }
+
         public static Tween DOLocalMoveY(this Transform target, float endValue, float duration)
         {
             float start = target.localPosition.y;
@@ -97,13 +104,25 @@ namespace DG.Tweening
             return tween;
         }
 
+        internal static int Kill(Transform target)
+        {
+            if (runner == null)
+            {
+                return 0;
+            }
+            List<Tween> mine = runner.tweens.FindAll(t => t.target == target);
+            mine.ForEach(t => t.killed = true);
+            runner.tweens.RemoveAll(t => t.killed);
+            return mine.Count;
+        }
+
         // A tween whose target is destroyed stops with it.
         private void Update()
         {
             foreach (Tween tween in tweens.ToArray())
             {
                 tweens.Remove(tween);
-                if (!tween.target)
+                if (!tween.target || tween.killed)
                 {
                     continue;
                 }

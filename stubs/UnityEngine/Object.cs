@@ -307,6 +307,11 @@ namespace UnityEngine
             Engine.invokes.Add(new Engine.Call { target = this, method = methodName, due = Time.time + time });
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            Engine.invokes.RemoveAll(c => c.target == this && c.method == methodName);
+        }
+
         public void StartCoroutine(string methodName)
         {
             Engine.StartCoroutine(this, methodName);
