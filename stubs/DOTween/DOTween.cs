@@ -73,10 +73,10 @@ namespace DG.Tweening
             return TweenRunner.Add(target, duration, e => target.localScale = Vector3.one * (start + (endValue - start) * e));
         }
 
-        // Stops the target's tweens where they are, with no OnComplete; answers how many.
-        public static int DOKill(this Component target)
+        // Stops the target's tweens where they are, with no OnComplete.
+        public static void DOKill(this Component target)
         {
-            return TweenRunner.Kill(target.transform);
+            TweenRunner.Kill(target.transform);
         }
 
         public static Tween DOLocalMoveY(this Transform target, float endValue, float duration)
@@ -104,16 +104,9 @@ namespace DG.Tweening
             return tween;
         }
 
-        internal static int Kill(Transform target)
+        internal static void Kill(Transform target)
         {
-            if (runner == null)
-            {
-                return 0;
-            }
-            List<Tween> mine = runner.tweens.FindAll(t => t.target == target);
-            mine.ForEach(t => t.killed = true);
-            runner.tweens.RemoveAll(t => t.killed);
-            return mine.Count;
+            runner?.tweens.FindAll(t => t.target == target).ForEach(t => t.killed = true);
         }
 
         // A tween whose target is destroyed stops with it.
