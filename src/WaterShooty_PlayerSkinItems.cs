@@ -25,10 +25,10 @@ public class WaterShooty_PlayerSkinItems : MonoBehaviour
     // Start is called before the first frame update
     public void Start()
     {
-        gameObject.GetComponent<Button>().onClick.AddListener(ChooseGunClick);
+        gameObject.GetComponent<Button>().onClick.AddListener(ChooseSkinClick);
     }
 
-    private void ChooseGunClick()
+    private void ChooseSkinClick()
     {
         AudioManager.Instance.PlaySound(20);
         if (data.playerSkinList[itemId])
