@@ -24,7 +24,7 @@ public class WaterShooty_FailPanel : MonoBehaviour
     private void Awake()
     {
         reStartBtn.onClick.AddListener(StartNextGame);
-        getByAdsBtn.onClick.AddListener(GetMoreDiaByVideo);
+        getByAdsBtn.onClick.AddListener(GetMoreCoinsByVideo);
         backBtn.onClick.AddListener(ReturnMainScene);
     }
 
@@ -68,7 +68,7 @@ public class WaterShooty_FailPanel : MonoBehaviour
         });
     }
 
-    private void GetMoreDiaByVideo()
+    private void GetMoreCoinsByVideo()
     {
         OpenAdResultCallback cb = delegate (bool isSucces)
         {
