@@ -313,7 +313,7 @@ public class WaterShooty_SignPanel : MonoBehaviour
     {
         AudioManager.Instance.PlaySound(20, 1);
 
-        OpenAdResultCallback CloadRewardAdCallback = delegate(bool isSucces)
+        OpenAdResultCallback cb = delegate(bool isSucces)
         {
             // Called when the ad is opened; a failure shows a "no video ad" toast and signs
             // nothing.
@@ -323,7 +323,7 @@ public class WaterShooty_SignPanel : MonoBehaviour
             }
         };
 
-        OnAdCloseCallback ma = delegate (bool isReward)
+        OnAdCloseCallback onAdCloseHandler = delegate (bool isReward)
         {
             if (isReward)
             {
@@ -452,7 +452,7 @@ public class WaterShooty_SignPanel : MonoBehaviour
             }
         };
 
-        lygame.LyAds.openAd(Singleton<Const>.Instance.AdList[0], CloadRewardAdCallback, ma);
+        lygame.LyAds.openAd(Singleton<Const>.Instance.AdList[0], cb, onAdCloseHandler);
     }
 
     private void ClosePanelClick()

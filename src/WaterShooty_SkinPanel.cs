@@ -311,7 +311,7 @@ public class WaterShooty_SkinPanel : MonoSingleton<WaterShooty_SkinPanel>
         AudioManager.Instance.PlaySound(20, 1);
 
 
-        OpenAdResultCallback CloadRewardAdCallback = delegate (bool isSucces)
+        OpenAdResultCallback cb = delegate (bool isSucces)
         {
             if (!isSucces)
             {
@@ -319,7 +319,7 @@ public class WaterShooty_SkinPanel : MonoSingleton<WaterShooty_SkinPanel>
             }
         };
 
-        OnAdCloseCallback ma = delegate (bool isReward)
+        OnAdCloseCallback onAdCloseHandler = delegate (bool isReward)
         {
             if (isReward)
             {
@@ -350,7 +350,7 @@ public class WaterShooty_SkinPanel : MonoSingleton<WaterShooty_SkinPanel>
             }
         };
 
-        lygame.LyAds.openAd(Singleton<Const>.Instance.AdList[4], CloadRewardAdCallback, ma);
+        lygame.LyAds.openAd(Singleton<Const>.Instance.AdList[4], cb, onAdCloseHandler);
     }
 
 }
