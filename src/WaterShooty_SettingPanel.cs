@@ -181,9 +181,9 @@ public class WaterShooty_SettingPanel : MonoBehaviour
 
         // The submit result arrives asynchronously. The local prefs are written and the panel
         // closes without waiting for it, and a failed result is only logged.
-        GameRank.submitUserInfo(Singleton<Const>.Instance.modeId, user, delegate (int retcode0)
+        GameRank.submitUserInfo(Singleton<Const>.Instance.modeId, user, delegate (int retCode)
         {
-            if (retcode0 == 0)
+            if (retCode == 0)
             {
                 Debug.Log("submit USER INFO SUCCESS");
                 LyGames.showToast("设置成功");
