@@ -58,7 +58,7 @@ public class WaterShooty_SettingPanel : MonoBehaviour
 
             if (!PlayerPrefs.HasKey("SQDZ_SETSEX"))
             {
-                PlayerPrefs.SetInt("SQDZ_SETSEX", 0);
+                PlayerPrefs.SetInt("SQDZ_SETSEX", (int)SexType.Male);
             }
             Debug.Log(PlayerPrefs.GetInt("SQDZ_SETSEX"));
             // Any stored value other than 0 or 1 is treated as male.
