@@ -11,7 +11,7 @@ public class WaterShooty_GameData
 	public int maxScore;
 	public int index = 1;
 	public int coinsCount;
-	public string currentIncome = 0 + "";
+	public string currentIncome = "0";
 	public int skinID = 2000;
 	public int gunID = 1000;
 	public int reviveCard = 1;
